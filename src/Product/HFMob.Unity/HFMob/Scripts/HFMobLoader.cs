@@ -1,0 +1,14 @@
+using UnityEngine;
+
+namespace CALRONOR.Mob
+{
+    public class HFMobLoader : ScriptableObject
+    {
+        public HFSettings settings;
+
+        public HFSettings GetSettings()
+        {
+            return settings;
+        }
+    }
+}
