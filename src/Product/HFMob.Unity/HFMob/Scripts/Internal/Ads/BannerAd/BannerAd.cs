@@ -55,8 +55,8 @@ namespace CALRONOR.Mob.Internal.Ads
             _showLog = "[HFAds] Showing banner for ad id " + _adId;
             _isShownLog = "[HFAds] Banner ad for ad id " + _adId + " displayed";
             _hideLog = "[HFAds] Hiding banner for ad id " + _adId;
-            _clickLog = "[HFAds] Rewarded video for ad id " + _adId + " did get clicked";
-            _failLog = "[HFAds] Rewarded video for ad id " + _adId + " failed to load";
+            _clickLog = "[HFAds] Banner for ad id " + _adId + " did get clicked";
+            _failLog = "[HFAds] Banner for ad id " + _adId + " failed to load";
         }
 
         void RegisterEvents() {

@@ -1,0 +1,7 @@
+namespace CALRONOR.Mob.Internal.Ads
+{
+    public enum ProviderType
+    {
+        Default
+    }
+}

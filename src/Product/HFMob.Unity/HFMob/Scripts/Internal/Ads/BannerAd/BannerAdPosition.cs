@@ -1,0 +1,8 @@
+namespace CALRONOR.Mob.Internal.Ads
+{
+    public enum BannerAdPosition
+    {
+        Top,
+        Bottom
+    }
+}
