@@ -9,7 +9,7 @@ namespace CALRONOR.Mob.Internal.Ads
     {
         const string PREFS_ADS_CHECKED_VERSION = "HFMob_AdsCheckedVersion";
         const string ADS_CHECKED_VERSION_EMPTY = "0";
-        const string SERVER_CONFIG_URL = "https://config-server.example/ads_config.json";
+        public static string SERVER_CONFIG_URL = "https://config-server.example/ads_config.json";
         const int SERVER_CONFIG_ENABLE_ADS = 1;
 
         /// <summary>
