@@ -1,0 +1,7 @@
+namespace CALRONOR.Mob.Internal.Analytics
+{
+    public enum AnalyticsVendor
+    {
+        TalkingData
+    }
+}
