@@ -32,9 +32,9 @@ namespace UnityEngine
             }
             foreach (Coroutine coroutine in s_coroutines.ToArray())
             {
-                if (coroutine.frame < s_frame && s_coroutines.Contains(coroutine) && coroutine.IsOver(Time.deltaTime))
+                if (!coroutine.owner.destroyed && coroutine.frame < s_frame && coroutine.IsOver(Time.deltaTime) && !Step(coroutine))
                 {
-                    Step(coroutine);
+                    s_coroutines.Remove(coroutine);
                 }
             }
         }
@@ -67,27 +67,30 @@ namespace UnityEngine
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             Coroutine coroutine = new Coroutine(owner, routine);
-            Step(coroutine);
+            if (Step(coroutine))
+            {
+                s_coroutines.Add(coroutine);
+            }
             return coroutine;
         }
 
-        static void Step(Coroutine coroutine)
+        // Runs the coroutine to its next yield; false once it has ended.
+        static bool Step(Coroutine coroutine)
         {
-            s_coroutines.Remove(coroutine);
             try
             {
                 if (!coroutine.routine.MoveNext())
                 {
-                    return;
+                    return false;
                 }
             }
             catch (Exception exception)
             {
                 Debug.LogError(exception);
-                return;
+                return false;
             }
             coroutine.Wait(s_frame);
-            s_coroutines.Add(coroutine);
+            return true;
         }
 
         static void Call(MonoBehaviour behaviour, string message)
