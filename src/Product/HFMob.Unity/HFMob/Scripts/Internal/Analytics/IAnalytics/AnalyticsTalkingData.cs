@@ -34,8 +34,7 @@ namespace CALRONOR.Mob.Internal.Analytics
                 return;
             }
 
-            Dictionary<string, object> dx = new Dictionary<string, object> { { eventId, info } };
-            TalkingDataGA.OnEvent(eventId, dx);
+            TalkingDataGA.OnEvent(eventId, new Dictionary<string, object> { { eventId, info } });
         }
     }
 }
